@@ -23,7 +23,7 @@ namespace HangemHigh
         {
             this.screenManager = screenManager;
             // Set at once so the transition starts fading in without a separate show.
-            this.CurrentScreenState = ScreenState.TransitioningOn;
+            this.CurrentScreenState = ScreenState.TransitionOn;
         }
 
         public override void LoadContent()
