@@ -48,6 +48,8 @@ namespace HangemHigh
             screenManager.AddScreen("Title", new TitleScreen(screenManager));
             screenManager.AddScreen("MainMenu", new MainMenuScreen(screenManager));
             screenManager.AddScreen("Credits", new CreditsScreen(screenManager));
+            screenManager.AddScreen("Options", new OptionsScreen(screenManager));
+            screenManager.AddScreen("Difficulty", new DifficultyScreen(screenManager));
             base.LoadContent();
         }
 

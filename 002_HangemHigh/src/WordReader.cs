@@ -14,10 +14,10 @@ namespace HangemHigh
         string file;
         /// <summary>
         /// Static, so the no-repeat pool is shared by every WordReader and survives new instances.
-        /// It is not tied to a difficulty, so words left from an earlier list are still drawn until
-        /// the pool empties.
+        /// poolFile is the list it was drawn from.
         /// </summary>
         static List<string> remainingWords = new List<string>();
+        static string poolFile;
         public WordReader(ScreenManager screenManager)
         {
             this.screenManager = screenManager;
@@ -50,10 +50,13 @@ namespace HangemHigh
             }
             if (!Guide.IsTrialMode)
             {
-                // The pool refills only once it is empty, so each word comes up once per pass
-                // through the list.
-                if (remainingWords.Count() == 0)
+                // The pool refills once it is empty or came from another list, so each word comes
+                // up once per pass through the list being played.
+                if (remainingWords.Count() == 0 || poolFile != file)
+                {
                     remainingWords = allWords;
+                    poolFile = file;
+                }
                 // Choose a random entry from the array
                 int i = rand.Next(remainingWords.Count());
                 string WordToPlay = remainingWords[i];
