@@ -103,6 +103,27 @@ namespace HangemHigh.Tests
             RunUntil(() => Screen("MainMenu").CurrentScreenState == XNALibrary.Screen.ScreenState.Active);
         }
 
+        /// <summary>
+        /// Goes from the main menu through New Game and the difficulty menu to a round.
+        /// </summary>
+        public MainGameScreen StartRound(int difficulty)
+        {
+            ToMainMenu();
+            Press(Keys.Enter);
+            RunUntil(() => Screen("Difficulty").CurrentScreenState == XNALibrary.Screen.ScreenState.Active);
+            for (int i = 0; i < difficulty; i++)
+                Press(Keys.Down);
+            Press(Keys.Enter);
+            RunUntil(() => Screen("MainGame").CurrentScreenState == XNALibrary.Screen.ScreenState.Active);
+            return (MainGameScreen)Screen("MainGame");
+        }
+
+        public void Guess(MainGameScreen round, char letter)
+        {
+            round.selectedKey = letter - 'A';
+            Press(Keys.A);
+        }
+
         public void Press(Keys key)
         {
             SendKey(0x300, key);

@@ -26,14 +26,9 @@ namespace HangemHigh.Tests
                     Guide.IsTrialMode = trial;
                     using (GameDriver driver = new GameDriver())
                     {
-                        driver.ToMainMenu();
-                        driver.Press(Keys.Enter);
-                        driver.RunUntil(() => driver.Screen("Difficulty").CurrentScreenState == Screen.ScreenState.Active);
-                        driver.Press(Keys.Up);
-                        driver.Press(GameDriver.A);
-                        driver.RunUntil(() => driver.Screen("MainGame").CurrentScreenState == Screen.ScreenState.Active);
+                        MainGameScreen round = driver.StartRound(2);
                         Assert.Equal(2, driver.ScreenManager.Player.Difficulty);
-                        Assert.Contains(((MainGameScreen)driver.Screen("MainGame")).drawnWord, WordList(trial ? 5 : 2));
+                        Assert.Contains(round.drawnWord, WordList(trial ? 5 : 2));
                     }
                 }
             }
