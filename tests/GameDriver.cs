@@ -73,8 +73,16 @@ namespace HangemHigh.Tests
 
         public void Frame()
         {
-            pumpEvents.Invoke(platform, null);
+            Pump();
             game.RunOneFrame();
+        }
+
+        /// <summary>
+        /// Hands SDL's events to the game, so the keyboard and controllers show what was pressed.
+        /// </summary>
+        public void Pump()
+        {
+            pumpEvents.Invoke(platform, null);
         }
 
         public void Frames(int count)
@@ -126,9 +134,9 @@ namespace HangemHigh.Tests
 
         public void Press(Keys key)
         {
-            SendKey(0x300, key);
+            Hold(key, true);
             Frame();
-            SendKey(0x301, key);
+            Hold(key, false);
             Frame();
         }
 
@@ -159,11 +167,11 @@ namespace HangemHigh.Tests
             setVirtualAxis(pads[pad], axis, value);
         }
 
-        void SendKey(int type, Keys key)
+        public void Hold(Keys key, bool down)
         {
-            // An SDL_KeyboardEvent: its type, then the key code at byte 20.
+            // An SDL_KeyboardEvent: its type (key down or up), then the key code at byte 20.
             byte[] sdlEvent = new byte[56];
-            BitConverter.GetBytes(type).CopyTo(sdlEvent, 0);
+            BitConverter.GetBytes(down ? 0x300 : 0x301).CopyTo(sdlEvent, 0);
             BitConverter.GetBytes(KeyCode(key)).CopyTo(sdlEvent, 20);
             pushEvent(sdlEvent);
         }

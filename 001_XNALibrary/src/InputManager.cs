@@ -288,9 +288,7 @@ namespace XNALibrary
             }
             else
             {
-                // The left stick here uses current minus previous, the reverse sign of the right
-                // stick and of ThumbStickSpeed.
-                return gamePads[(int)playerIndex].ThumbSticks.Left.Y - prevGamePads[(int)playerIndex].ThumbSticks.Left.Y;
+                return prevGamePads[(int)playerIndex].ThumbSticks.Left.Y - gamePads[(int)playerIndex].ThumbSticks.Left.Y;
             }
         }
 
