@@ -99,7 +99,7 @@ namespace HangemHigh.Tests
         }
 
         [Fact]
-        public void TheQuitPromptsAReturnsToTheMenuAndBClosesIt()
+        public void TheQuitPromptAReturnsToTheMenuAndBClosesIt()
         {
             using (GameDriver driver = new GameDriver())
             {
