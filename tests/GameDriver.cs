@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -33,7 +32,7 @@ namespace HangemHigh.Tests
         static PushEvent pushEvent = Function<PushEvent>("SDL_PushEvent");
 
         // SDL's controller button numbers.
-        public const int A = 0, B = 1, Y = 3, DPadUp = 11, DPadDown = 12, DPadLeft = 13, DPadRight = 14;
+        public const int A = 0, B = 1, Y = 3, DPadDown = 12, DPadRight = 14;
 
         Game game;
         object platform;
