@@ -54,6 +54,31 @@ namespace HangemHigh.Tests
                 driver.RunUntil(() => driver.Screen("Options").CurrentScreenState == Screen.ScreenState.Active);
                 driver.Press(GameDriver.B);
                 driver.RunUntil(() => driver.Screen("MainMenu").CurrentScreenState == Screen.ScreenState.Active);
+                driver.Press(Keys.Enter);
+                driver.RunUntil(() => driver.Screen("Options").CurrentScreenState == Screen.ScreenState.Active);
+                driver.Press(Keys.Enter);
+                driver.RunUntil(() => driver.Screen("MainMenu").CurrentScreenState == Screen.ScreenState.Active);
+            }
+        }
+
+        [Fact]
+        public void ExitAsksFirstAndTheKeyboardCanAnswer()
+        {
+            using (GameDriver driver = new GameDriver())
+            {
+                bool exited = false;
+                driver.Game.Exiting += delegate { exited = true; };
+                MainMenuScreen menu = (MainMenuScreen)driver.Screen("MainMenu");
+                driver.ToMainMenu();
+                driver.Press(Keys.Up);
+                driver.Press(Keys.Enter);
+                Assert.True(menu.confirmScreen);
+                driver.Press(Keys.Escape);
+                Assert.False(menu.confirmScreen);
+                driver.Press(Keys.Enter);
+                Assert.False(exited);
+                driver.Press(Keys.Enter);
+                Assert.True(exited);
             }
         }
 

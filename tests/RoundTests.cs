@@ -109,9 +109,21 @@ namespace HangemHigh.Tests
                 driver.Press(GameDriver.B);
                 Assert.False(round.confirmScreen);
                 driver.Press(Keys.Escape);
+                driver.Press(Keys.Escape);
+                Assert.False(round.confirmScreen);
+                driver.Press(Keys.Escape);
                 driver.Press(GameDriver.A);
                 driver.RunUntil(() => driver.Screen("MainMenu").CurrentScreenState == Screen.ScreenState.Active);
                 Assert.Equal(Screen.ScreenState.Hidden, round.CurrentScreenState);
+                // On the keyboard, A answers the prompt as the controller's A does.
+                driver.Press(Keys.Enter);
+                driver.RunUntil(() => driver.Screen("Difficulty").CurrentScreenState == Screen.ScreenState.Active);
+                driver.Press(Keys.Enter);
+                round = (MainGameScreen)driver.Screen("MainGame");
+                driver.RunUntil(() => round.CurrentScreenState == Screen.ScreenState.Active);
+                driver.Press(Keys.Escape);
+                driver.Press(Keys.A);
+                driver.RunUntil(() => driver.Screen("MainMenu").CurrentScreenState == Screen.ScreenState.Active);
             }
         }
 

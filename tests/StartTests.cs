@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -29,7 +30,10 @@ namespace HangemHigh.Tests
         {
             using (GameDriver driver = new GameDriver())
             {
+                // The title answers as soon as it is on, though the intro still fades out.
+                driver.Screen("Intro").TransitionOffTime = TimeSpan.FromSeconds(3);
                 driver.ToMainMenu();
+                Assert.Equal(Screen.ScreenState.TransitionOff, driver.Screen("Intro").CurrentScreenState);
                 Assert.Equal(Screen.ScreenState.Hidden, driver.Screen("Title").CurrentScreenState);
             }
             using (GameDriver driver = new GameDriver(2))
@@ -66,6 +70,10 @@ namespace HangemHigh.Tests
                 driver.Press(GameDriver.B);
                 driver.RunUntil(() => driver.Screen("MainMenu").CurrentScreenState == Screen.ScreenState.Active);
                 Assert.Equal(Screen.ScreenState.Hidden, driver.Screen("Credits").CurrentScreenState);
+                driver.Press(Keys.Enter);
+                driver.RunUntil(() => driver.Screen("Credits").CurrentScreenState == Screen.ScreenState.Active);
+                driver.Press(Keys.Escape);
+                driver.RunUntil(() => driver.Screen("MainMenu").CurrentScreenState == Screen.ScreenState.Active);
             }
         }
     }

@@ -29,9 +29,10 @@ namespace HangemHigh
             // Input is ignored while the screen transitions, so a press can't swap screens twice.
             if (CurrentScreenState != ScreenState.Active)
                 return;
-            // Both A and B go back to the main menu; credits have no other action.
+            // A, B, Enter and Escape go back to the main menu; credits have no other action.
             if(screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.A) ||
-                screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.B))
+                screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.B) ||
+                screenManager.Input.keyPressed(Keys.Enter) || screenManager.Input.keyPressed(Keys.Escape))
                 {
                     screenManager.SwapScreen("Credits", "MainMenu");
                 }

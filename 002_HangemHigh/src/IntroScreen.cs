@@ -38,8 +38,8 @@ namespace HangemHigh
 
         public override void Update(GameTime gameTime)
         {
-            // A stopped player means the video ended, so the title screen takes over.
-            if (player.State == MediaState.Stopped)
+            // A stopped player means the video ended, so the title screen takes over, once.
+            if (player.State == MediaState.Stopped && CurrentScreenState == ScreenState.Active)
             {
                 screenManager.SwapScreen("Intro", "Title");
             }

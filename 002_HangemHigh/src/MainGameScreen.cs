@@ -287,11 +287,13 @@ namespace HangemHigh
                 }
                 else
                 {
-                    if (screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.A))
+                    if (screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.A) ||
+                        screenManager.Input.keyPressed(Keys.A))
                     {
                         screenManager.SwapScreen("MainGame", "MainMenu");
                     }
-                    if (screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.B))
+                    if (screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.B) ||
+                        screenManager.Input.keyPressed(Keys.Escape))
                     {
                         confirmScreen = false;
                     }

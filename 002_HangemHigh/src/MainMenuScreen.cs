@@ -80,12 +80,14 @@ namespace HangemHigh
                 }
                 else
                 {
-                    // In the prompt only the gamepad answers: A exits the game, B cancels.
-                    if (screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.A))
+                    // In the prompt A or Enter exits the game, B or Escape cancels.
+                    if (screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.A)
+                        || screenManager.Input.keyPressed(Keys.Enter))
                     {
                         screenManager.Game.Exit();
                     }
-                    if (screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.B))
+                    if (screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.B)
+                        || screenManager.Input.keyPressed(Keys.Escape))
                     {
                         confirmScreen = false;
                     }

@@ -21,9 +21,10 @@ namespace HangemHigh
         {
             if (CurrentScreenState != ScreenState.Active)
                 return;
-            // Both A and B go back to the main menu.
+            // A, B, Enter and Escape go back to the main menu.
             if (screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.A) ||
-                screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.B))
+                screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.B) ||
+                screenManager.Input.keyPressed(Keys.Enter) || screenManager.Input.keyPressed(Keys.Escape))
             {
                 screenManager.SwapScreen("Options", "MainMenu");
             }
