@@ -26,6 +26,14 @@ namespace HangemHigh.Tests
             }
         }
 
+        class PopupScreen : CountingScreen
+        {
+            public PopupScreen()
+            {
+                IsPopup = true;
+            }
+        }
+
         static GameTime Step(double seconds)
         {
             return new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(seconds));
@@ -68,6 +76,9 @@ namespace HangemHigh.Tests
             Assert.Equal(0, sprite.FrameStart);
             Assert.Equal(11, sprite.FrameStop);
             Assert.True(sprite.LoopBack);
+            Assert.Equal(Color.White, sprite.Tint);
+            sprite = new Sprite();
+            sprite.PlayAnimation("none");
             Assert.Equal(Color.White, sprite.Tint);
         }
 
@@ -148,19 +159,24 @@ namespace HangemHigh.Tests
                 Assert.Equal(Screen.ScreenState.Active, second.CurrentScreenState);
                 Assert.Equal(255, second.TransitionAlpha);
 
-                second.CurrentScreenState = Screen.ScreenState.CoveredBy;
+                // A popup leaves the screen beneath it drawn, but not updated.
+                PopupScreen popup = new PopupScreen();
+                manager.AddScreen("Popup", popup);
+                manager.SwapScreen("Second", "Popup");
                 manager.Update(Step(0.375));
                 manager.Draw(Step(0));
+                Assert.Equal(Screen.ScreenState.CoveredBy, second.CurrentScreenState);
                 Assert.Equal(4, first.updates);
                 Assert.Equal(2, second.updates);
                 Assert.Equal(1, first.draws);
-                Assert.Equal(1, second.draws);
+                Assert.Equal(2, second.draws);
+                Assert.Equal(1, popup.draws);
 
                 CountingScreen third = new CountingScreen();
                 manager.ReplaceScreen("Second", "Second", third);
                 third.CurrentScreenState = Screen.ScreenState.Active;
                 manager.Update(Step(0.375));
-                Assert.Equal(new string[] { "First", "Second" }, manager.Screens);
+                Assert.Equal(new string[] { "First", "Second", "Popup" }, manager.Screens);
                 Assert.Equal(1, third.updates);
                 Assert.Equal(2, second.updates);
 
@@ -204,18 +220,22 @@ namespace HangemHigh.Tests
         }
 
         [Fact]
-        public void CameraMapsTheScreenCentreAndZoomsByTheShareOfTime()
+        public void CameraShowsItsPositionAtTheScreenCentreAndZoomsByTheShareOfTime()
         {
             Camera2D camera = new Camera2D(2, new Vector2(10, 20), MathHelper.PiOver2);
-            Vector2 mapped = Vector2.Transform(ScreenManager.ScreenCenter + new Vector2(100, 0), camera.getTransform());
-            Assert.Equal(10f, mapped.X, 3);
-            Assert.Equal(220f, mapped.Y, 3);
+            Vector2 mapped = Vector2.Transform(new Vector2(110, 20), camera.getTransform());
+            Assert.Equal(ScreenManager.ScreenCenter.X, mapped.X, 3);
+            Assert.Equal(ScreenManager.ScreenCenter.Y + 200, mapped.Y, 3);
 
+            // A new target is taken at once; once the time has run the camera stays on it.
             camera = new Camera2D(1, Vector2.Zero, 0);
             camera.Zoom(new Rectangle(100, 100, 200, 200), Step(0.25), TimeSpan.FromSeconds(1));
             Assert.Equal(new Vector2(50, 50), camera.Position);
             camera.Zoom(new Rectangle(0, 0, 10, 10), Step(0.25), TimeSpan.FromSeconds(1));
-            Assert.Equal(new Vector2(100, 100), camera.Position);
+            Assert.Equal(new Vector2(38.75f, 38.75f), camera.Position);
+            for (int i = 0; i < 4; i++)
+                camera.Zoom(new Rectangle(0, 0, 10, 10), Step(0.25), TimeSpan.FromSeconds(1));
+            Assert.Equal(new Vector2(5, 5), camera.Position);
         }
 
         [Fact]

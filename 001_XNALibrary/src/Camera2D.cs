@@ -16,6 +16,8 @@ namespace XNALibrary
         public ScreenManager screenManager;
         private Vector2 differencePos = new Vector2(0, 0);
         private Vector2 differenceSize = new Vector2(0, 0);
+        private Rectangle zoomTarget;
+        private TimeSpan zoomTime;
         private Matrix transform;
         private Vector2 position;
         private float rotation;
@@ -23,12 +25,12 @@ namespace XNALibrary
 
         public Matrix getTransform()
         {
-            // XNA multiplies row vectors, so the steps run left to right: move the screen centre
-            // to the origin, rotate, scale, then offset by position.
-            return transform = Matrix.CreateTranslation(new Vector3(-ScreenManager.ScreenCenter, 0)) *
+            // XNA multiplies row vectors, so the steps run left to right: move position to the
+            // origin, rotate, scale, then offset by the screen centre, where position shows.
+            return transform = Matrix.CreateTranslation(new Vector3(-position, 0)) *
                 Matrix.CreateRotationZ(rotation) *
                 Matrix.CreateScale(new Vector3(scale, scale, 0)) *
-                Matrix.CreateTranslation(new Vector3(position, 0));
+                Matrix.CreateTranslation(new Vector3(ScreenManager.ScreenCenter, 0));
         }
 
         public float Scale
@@ -67,16 +69,25 @@ namespace XNALibrary
             Rectangle cameraViewRect = new Rectangle((int)position.X, (int)position.Y, (int)width, (int)height);
 
 
-            // The offset is taken once, while differencePos is still zero. Later calls keep using
-            // that first target, not the zoomRect they are passed.
-            if (differencePos.Length() == 0)
+            // The offset is taken while differencePos is zero or when the target changes; later
+            // calls with the same target keep using it.
+            if (differencePos.Length() == 0 || zoomRect != zoomTarget)
             {
+                zoomTarget = zoomRect;
+                zoomTime = TimeSpan.Zero;
                 differencePos = new Vector2(zoomRect.X + zoomRect.Width / 2 - position.X, zoomRect.Y + zoomRect.Height / 2 - position.Y);
                 differenceSize = new Vector2(cameraViewRect.Width - zoomRect.Width, cameraViewRect.Height - zoomRect.Height);
             }
 
             position.X += (float)(gameTime.ElapsedGameTime.TotalMilliseconds / totalTime.TotalMilliseconds) * differencePos.X;
             position.Y += (float)(gameTime.ElapsedGameTime.TotalMilliseconds / totalTime.TotalMilliseconds) * differencePos.Y;
+            zoomTime += gameTime.ElapsedGameTime;
+            // Once totalTime has run, the camera stops on the target and the offset is reset.
+            if (zoomTime >= totalTime)
+            {
+                position = new Vector2(zoomRect.X + zoomRect.Width / 2, zoomRect.Y + zoomRect.Height / 2);
+                differencePos = Vector2.Zero;
+            }
         }
     }
 }

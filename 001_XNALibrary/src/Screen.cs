@@ -10,8 +10,8 @@ using Microsoft.Xna.Framework.Input;
 namespace XNALibrary
 {
     /// <summary>
-    /// Base screen driven by ScreenManager, which updates and draws it only when it is neither
-    /// Hidden nor CoveredBy.
+    /// Base screen driven by ScreenManager, which updates it only when it is neither Hidden nor
+    /// CoveredBy, and draws it when it is not Hidden.
     /// </summary>
     public abstract class Screen
     {

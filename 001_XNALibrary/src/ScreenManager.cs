@@ -10,8 +10,8 @@ using Microsoft.Xna.Framework.Input;
 namespace XNALibrary
 {
     /// <summary>
-    /// Owns the named screens and updates and draws every screen that is neither Hidden nor
-    /// CoveredBy.
+    /// Owns the named screens, updates every screen that is neither Hidden nor CoveredBy and
+    /// draws every screen that is not Hidden.
     /// </summary>
     public class ScreenManager : DrawableGameComponent
     {
@@ -107,7 +107,7 @@ namespace XNALibrary
         {
             for (int i = 0; i < screens.Values.Count(); i++)
             {
-                if (screens.Values.ElementAt(i).CurrentScreenState != Screen.ScreenState.Hidden && screens.Values.ElementAt(i).CurrentScreenState != Screen.ScreenState.CoveredBy)
+                if (screens.Values.ElementAt(i).CurrentScreenState != Screen.ScreenState.Hidden)
                 {
                     screens.Values.ElementAt(i).Draw(spriteBatch);
                 }
@@ -125,9 +125,9 @@ namespace XNALibrary
 
         public void SwapScreen(string fromScreen, string toScreen)
         {
-            // A popup target leaves the old screen CoveredBy, which stops both its Update and its
-            // Draw. Any other target fades the old screen out. Both names must exist, or the
-            // dictionary throws.
+            // A popup target leaves the old screen CoveredBy, which stops its Update but still
+            // draws it beneath the popup. Any other target fades the old screen out. Both names
+            // must exist, or the dictionary throws.
             if (!screens[toScreen].IsPopup)
                 screens[fromScreen].CurrentScreenState = Screen.ScreenState.TransitionOff;
             else

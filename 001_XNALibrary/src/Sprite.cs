@@ -252,6 +252,7 @@ namespace XNALibrary
         public Sprite()
         {
             tint = Color.White;
+            defaultTint = tint;
             depth = 0.0f;
             effect = SpriteEffects.None;
             position = Vector2.Zero;
