@@ -14,6 +14,10 @@ namespace HangemHigh
     public class CreditsScreen : Screen
     {
         public Sprite background;
+        /// <summary>
+        /// The name the screen is added under, which it swaps from.
+        /// </summary>
+        protected string screenName = "Credits";
         public CreditsScreen(ScreenManager screenManager)
         {
             this.screenManager = screenManager;
@@ -34,7 +38,7 @@ namespace HangemHigh
                 screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.B) ||
                 screenManager.Input.keyPressed(Keys.Enter) || screenManager.Input.keyPressed(Keys.Escape))
                 {
-                    screenManager.SwapScreen("Credits", "MainMenu");
+                    screenManager.SwapScreen(screenName, "MainMenu");
                 }
 
             base.HandleInput();

@@ -1,4 +1,3 @@
-using Microsoft.Xna.Framework.Input;
 using XNALibrary;
 
 namespace HangemHigh
@@ -12,22 +11,11 @@ namespace HangemHigh
         public OptionsScreen(ScreenManager screenManager)
             : base(screenManager)
         {
+            screenName = "Options";
         }
         public override void LoadContent()
         {
             background.LoadContent(screenManager.Content, "OptionsScreen");
-        }
-        public override void HandleInput()
-        {
-            if (CurrentScreenState != ScreenState.Active)
-                return;
-            // A, B, Enter and Escape go back to the main menu.
-            if (screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.A) ||
-                screenManager.Input.ButtonPressed(screenManager.Player.Index, Buttons.B) ||
-                screenManager.Input.keyPressed(Keys.Enter) || screenManager.Input.keyPressed(Keys.Escape))
-            {
-                screenManager.SwapScreen("Options", "MainMenu");
-            }
         }
     }
 }
