@@ -66,8 +66,7 @@ namespace HangemHigh
             else
             {
                 // Trial mode picks with repeats and leaves the shared pool untouched.
-                string WordToPlay = allWords[rand.Next(allWords.Count())];
-                return WordToPlay;
+                return allWords[rand.Next(allWords.Count())];
             }
         }
 

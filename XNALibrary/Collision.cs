@@ -36,8 +36,8 @@ namespace XNALibrary
                 {
                     Vector2 positionInB = Vector2.Transform(new Vector2(xA, yA), transformBToA);
                     // Rounded to the nearest pixel of B.
-                    int xB = (int)System.Math.Round(positionInB.X);
-                    int yB = (int)System.Math.Round(positionInB.Y);
+                    int xB = (int)Math.Round(positionInB.X);
+                    int yB = (int)Math.Round(positionInB.Y);
 
                     if (0 <= xB && xB < spriteB.FrameRect.Width && 0 <= yB && yB < spriteB.FrameRect.Height)
                     {

@@ -260,7 +260,6 @@ namespace XNALibrary
             scale = Vector2.One;
             rotation = 0.0f;
             spriteState = state.Stopped;
-            spriteState = state.Stopped;
         }
 
         public Sprite(int rows, int columns, int frameWidth, int frameHeight, int frameNum, float fps)
@@ -417,7 +416,7 @@ namespace XNALibrary
         /// </summary>
         public void Draw(SpriteBatch spriteBatch, int xPos, int yPos, int width, int height, Color color)
         {
-            spriteBatch.Draw(texture, new Microsoft.Xna.Framework.Rectangle(xPos, yPos, width, height), color);
+            spriteBatch.Draw(texture, new Rectangle(xPos, yPos, width, height), color);
         }
 
         public void Draw(SpriteBatch spriteBatch, Rectangle rect, Color color)
@@ -447,9 +446,8 @@ namespace XNALibrary
 
         public void AddAnimation(string animationKey, int frameStart, int frameStop, bool loopBack, Color animationTint)
         {
-            Animation tempAnimation = new Animation(frameStart, frameStop, loopBack, animationTint);
             // Dictionary.Add throws on a key already present.
-            animations.Add(animationKey, tempAnimation);
+            animations.Add(animationKey, new Animation(frameStart, frameStop, loopBack, animationTint));
         }
 
         public void PlayAnimation(string animationKey)
